@@ -167,8 +167,7 @@ namespace Telrino.OnTimeVSNet
 			if( guidCmdGroup == GuidList.guidOnTimeVSNetCmdSet )
 			{
 				// Only the first entry of prgCmds is answered; cmds is not read.
-				uint nCmdId = prgCmds[0].cmdID;
-				switch ( nCmdId )
+				switch ( prgCmds[0].cmdID )
 				{
 					case PkgCmdIDList.cmdidOnTimeVSNet:
 						cmdf = OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED;
@@ -197,8 +196,7 @@ namespace Telrino.OnTimeVSNet
 			int result = 0;
 			if( guidCmdGroup == GuidList.guidOnTimeVSNetCmdSet )
 			{
-				uint nCmdId = cmdID;
-				switch( nCmdId )
+				switch( cmdID )
 				{
 					case PkgCmdIDList.cmdidOnTimeVSNet:
 						ShowToolWindow();
@@ -242,12 +240,8 @@ namespace Telrino.OnTimeVSNet
 
 		public int ProductID(out string pbstrPID) 
 		{
-			Assembly myAssembly = Assembly.GetExecutingAssembly();
-			string myFullName = myAssembly.FullName;
-			string[] myAssemblyInfoStrings = myFullName.Split( new char[] { ',' } );
-			string productID = myAssemblyInfoStrings[1].Substring( myAssemblyInfoStrings[1].IndexOf( '=' ) + 1 );
-
-			pbstrPID = productID;
+			string[] myAssemblyInfoStrings = Assembly.GetExecutingAssembly().FullName.Split( ',' );
+			pbstrPID = myAssemblyInfoStrings[1].Substring( myAssemblyInfoStrings[1].IndexOf( '=' ) + 1 );
 			return 0;
 		}
 
