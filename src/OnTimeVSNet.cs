@@ -174,7 +174,7 @@ namespace Telrino.OnTimeVSNet
 						break;
 					default:
 					{
-						result = unchecked( (int)0x80040100 );
+						result = ( int )Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_NOTSUPPORTED;
 						break;
 					}
 				}
@@ -193,7 +193,7 @@ namespace Telrino.OnTimeVSNet
 		{
 			Trace.WriteLine( string.Format( "Entering Exec() of: {0}", this.ToString() ) );
 
-			int result = 0;
+			int result = NativeMethods.S_OK;
 			if( guidCmdGroup == GuidList.guidOnTimeVSNetCmdSet )
 			{
 				switch( cmdID )
@@ -203,7 +203,7 @@ namespace Telrino.OnTimeVSNet
 						break;
 					default:
 					{
-						result = unchecked( (int)0x80040100 );
+						result = ( int )Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_NOTSUPPORTED;
 						break;
 					}
 				}
@@ -221,34 +221,34 @@ namespace Telrino.OnTimeVSNet
 
 		public int IdBmpSplash(out uint pIdBmp)
 		{
-			// Returns a resource ID. A return of 0 is S_OK for these IVsInstalledProduct calls.
+			// Returns a resource ID.
 			pIdBmp = 500;
-			return 0;
+			return NativeMethods.S_OK;
 		}
 
 		public int ProductDetails(out string pbstrProductDetails)
 		{
 			pbstrProductDetails = _rm.GetString( "package_ProductDetails" );
-			return 0;
+			return NativeMethods.S_OK;
 		}
 
 		public int IdIcoLogoForAboutbox(out uint pIdIco) 
 		{
 			pIdIco = 400;
-			return 0;
+			return NativeMethods.S_OK;
 		}
 
 		public int ProductID(out string pbstrPID) 
 		{
 			string[] myAssemblyInfoStrings = Assembly.GetExecutingAssembly().FullName.Split( ',' );
 			pbstrPID = myAssemblyInfoStrings[1].Substring( myAssemblyInfoStrings[1].IndexOf( '=' ) + 1 );
-			return 0;
+			return NativeMethods.S_OK;
 		}
 
 		public int OfficialName(out string pbstrName) 
 		{
 			pbstrName = _rm.GetString( "package_ProductName" );
-			return 0;
+			return NativeMethods.S_OK;
 		}
 
 		#endregion
